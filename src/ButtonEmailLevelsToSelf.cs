@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.IO;
+
+public class ButtonEmailLevelsToSelf : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start() 
+	{
+		this.GetComponent<GenericButton>().releaseHandler += this.SaveToEmail;
+	}
+
+	void SaveToEmail(int buttonID)
+	{
+		string filepath = Application.persistentDataPath + "/" + "CustomLevels/";
+
+		string[] fileNameArray = Directory.GetFiles(filepath);
+		string fileNameString = string.Empty;
+
+		for(int i = 0; i < fileNameArray.Length; i ++)
+		{
+			string[] splitCommasArray = fileNameArray[i].Split("/"[0]);
+			var splitNameString = splitCommasArray[splitCommasArray.Length - 1].Split("."[0]);
+
+			fileNameString += splitNameString[0] + System.Environment.NewLine;
+
+			StreamReader university = File.OpenText(fileNameArray[i]);
+			fileNameString += university.ReadToEnd() + System.Environment.NewLine +  System.Environment.NewLine;
+			university.Close();
+		}
+
+		Application.OpenURL("mailto:levels@mail.example?subject=Email&body=" + fileNameString);
+	}
+}

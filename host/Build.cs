@@ -1,0 +1,136 @@
+// Helpers the scene and prefab builders share: objects, sprites, texts, buttons, curves, the
+// part every scene has (cameras, palette, audio, aspect scaler, pointer) and the 24-tile board.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Build
+{
+	public static GameObject Obj(string name, GameObject parent = null, float x = 0f, float y = 0f, float z = 0f, bool active = true)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		go.transform.localPosition = new Vector3(x, y, z);
+		go.SetActive(active);
+		return go;
+	}
+
+	public static tk2dSprite Sprite(string name, GameObject parent, string sprite, float x = 0f, float y = 0f, float z = 0f)
+	{
+		var s = Obj(name, parent, x, y, z).AddComponent<tk2dSprite>();
+		s.SetSprite(sprite);
+		return s;
+	}
+
+	public static Text Label(string name, GameObject parent, string text, float x = 0f, float y = 0f, float z = 0f)
+	{
+		var t = Obj(name, parent, x, y, z).AddComponent<Text>();
+		t.text = text;
+		return t;
+	}
+
+	public static tk2dTextMesh Mesh(string name, GameObject parent, string text, float x = 0f, float y = 0f, float z = 0f)
+	{
+		var t = Obj(name, parent, x, y, z).AddComponent<tk2dTextMesh>();
+		t.text = text;
+		return t;
+	}
+
+	/// <summary>A GenericButton with a BoxCollider, tag MenuButton, a tk2dSprite and HoverColorButton;
+	/// a coloured one also has ColourPaletteSetter and a child Shadow sprite.</summary>
+	public static GenericButton Button(string name, GameObject parent, float x = 0f, float y = 0f, bool coloured = false, int colourID = -1, bool active = true)
+	{
+		var go = Obj(name, parent, x, y, 0f, active);
+		go.tag = "MenuButton";
+		var button = go.AddComponent<GenericButton>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<tk2dSprite>().SetSprite("Button");
+		go.AddComponent<HoverColorButton>();
+		if (coloured)
+		{
+			Sprite("Shadow", go, "ButtonShadow", 0f, -0.1f, 0.1f);
+			go.AddComponent<ColourPaletteSetter>().colourID = colourID;
+		}
+		return button;
+	}
+
+	/// <summary>A curve through (time, value) pairs.</summary>
+	public static AnimationCurve Curve(params float[] pairs) =>
+		new AnimationCurve(Enumerable.Range(0, pairs.Length / 2).Select(i => new Keyframe(pairs[2 * i], pairs[2 * i + 1])).ToArray());
+
+	public static readonly string[] SceneNames = { "Menu", "Arcade", "Puzzle", "LevelEditor" };
+
+	public class Common
+	{
+		public GameObject rig, ui;
+		public Camera main, blur;
+		public ColourPalette palette;
+		public AudioController audio;
+	}
+
+	/// <summary>What every scene has: a camera rig with the main camera (tag MainCamera) and the blur
+	/// camera (RenderTexture, SetupRT), ColourPalette, AudioController (12 sounds, a music track per
+	/// scene), the UI root with AspectScaler, and the Pointer. Built first, so palette and audio wake first.</summary>
+	public static Common Scene()
+	{
+		var c = new Common();
+		c.rig = Obj("CameraRig");
+		var cam = Obj("MainCamera", c.rig, 0f, 0f, -10f);
+		cam.tag = "MainCamera";
+		c.main = cam.AddComponent<Camera>();
+		var blur = Obj("BlurCamera", c.rig, 0f, 0f, -10f);
+		c.blur = blur.AddComponent<Camera>();
+		c.blur.targetTexture = new RenderTexture(Screen.width, Screen.height);
+		blur.AddComponent<SetupRT>();
+
+		c.palette = Obj("ColourPalette").AddComponent<ColourPalette>();
+		c.palette.mainCamera = c.main;
+		c.palette.blurCamera = c.blur;
+
+		var audio = Obj("AudioController");
+		c.audio = audio.AddComponent<AudioController>();
+		c.audio.audioSource = audio.AddComponent<AudioSource>();
+		c.audio.musicSource = Obj("Music", audio).AddComponent<AudioSource>();
+		c.audio.centerPoint = audio.transform;
+		c.audio.audioSounds = Enum.GetNames(typeof(AudioController.SoundNames)).Select(n => new AudioClip(n)).ToArray();
+		c.audio.musicTracks = SceneNames.Select(n => new AudioClip(n)).ToArray();
+
+		c.ui = Obj("UI");
+		c.ui.AddComponent<AspectScaler>().animCurve = Curve(0f, 1f, 1f, 0.75f);
+
+		var pointer = Obj("Pointer", null, 0f, 0f, 0.48f);
+		var p = pointer.AddComponent<Pointer>();
+		p.cameraMain = c.main;
+		p.tk2dSprite = pointer.AddComponent<tk2dSprite>();
+		p.tk2dSprite.SetSprite("Pointer");
+		return c;
+	}
+
+	/// <summary>The 24 PuzzleTiles of the Puzzle and LevelEditor scenes: tile 4y+x at (2x-3, 2y-5), layer
+	/// PuzzleTile, each with its shadow, type sprite, match block holding the moves text, curves and
+	/// explode particles.</summary>
+	public static PuzzleTile[] Board(GameObject parent)
+	{
+		var board = Obj("Board", parent);
+		var tiles = new PuzzleTile[24];
+		for (int y = 0; y < 6; y++)
+			for (int x = 0; x < 4; x++)
+			{
+				var go = Obj("Tile" + (4 * y + x), board, 2 * x - 3, 2 * y - 5);
+				go.layer = LayerMask.NameToLayer("PuzzleTile");
+				go.AddComponent<tk2dSprite>().SetSprite("Tile");
+				go.AddComponent<BoxCollider>();
+				var tile = go.AddComponent<PuzzleTile>();
+				tile.shadowSprite = Sprite("Shadow", go, "TileShadow", 0f, -0.2f, 0.1f);
+				tile.tileTypeSprite = Sprite("Type", go, "Bomb", 0f, 0f, -0.1f);
+				tile.matchBlock = Obj("Match", go, 0f, 0f, -0.1f);
+				tile.movesText = Label("Moves", tile.matchBlock, "0");
+				tile.tileTypeAnimateCurve = Curve(0f, 0f, 1f, 1f);
+				tile.moveAnimationCurve = Curve(0f, 0f, 1f, 1f);
+				tile.explodeParticle = Obj("Explode", go).AddComponent<ParticleSystem>();
+				tiles[4 * y + x] = tile;
+			}
+		return tiles;
+	}
+}

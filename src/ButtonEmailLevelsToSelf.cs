@@ -13,6 +13,7 @@ public class ButtonEmailLevelsToSelf : MonoBehaviour
 	{
 		string filepath = Application.persistentDataPath + "/" + "CustomLevels/";
 
+		Directory.CreateDirectory(filepath);
 		string[] fileNameArray = Directory.GetFiles(filepath);
 		string fileNameString = string.Empty;
 

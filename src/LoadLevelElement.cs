@@ -36,7 +36,7 @@ public class LoadLevelElement : MonoBehaviour
 
         levelName = levelNameNew;
         dateTime = dateTimeNew;
-        nameText.text = levelName;
+        nameText.text = levelName.ToUpper();
         dateText.text = dateTime;
 
         Color newColour = backgroundColour;

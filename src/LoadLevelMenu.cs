@@ -43,6 +43,7 @@ public class LoadLevelMenu : MonoBehaviour
         // Get Custom Levels
         string path = Application.persistentDataPath + "/CustomLevels/";      
 
+        Directory.CreateDirectory(path);
         string[] allCustomLevels = Directory.GetFiles(path);
 
         if(dialogueBox != null)
@@ -70,7 +71,7 @@ public class LoadLevelMenu : MonoBehaviour
 
             System.DateTime lastEdit = File.GetLastWriteTime(allCustomLevels[i]);
 
-            thisButton.SetupElement(levelName.ToUpper(), lastEdit.Day.ToString() + "/" + lastEdit.Month.ToString() + "/" + lastEdit.Year.ToString());
+            thisButton.SetupElement(levelName, lastEdit.Day.ToString() + "/" + lastEdit.Month.ToString() + "/" + lastEdit.Year.ToString());
 
             if(dialogueBox != null)
             {

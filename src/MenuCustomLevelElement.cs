@@ -43,7 +43,7 @@ public class MenuCustomLevelElement : MonoBehaviour
 
         levelName = levelNameNew;
         dateTime = dateTimeNew;
-        nameText.text = levelName;
+        nameText.text = levelName.ToUpper();
         dateText.text = dateTime;
 
 

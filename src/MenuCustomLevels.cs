@@ -34,6 +34,7 @@ public class MenuCustomLevels : MonoBehaviour
 	void OnEnable ()
 	{
 		string levelPath = Application.persistentDataPath + "/CustomLevels/";
+		System.IO.Directory.CreateDirectory (levelPath);
 		string[] files = System.IO.Directory.GetFiles (levelPath);
 
 		noLevelMessage.SetActive (files.Length <= 0);
@@ -57,7 +58,7 @@ public class MenuCustomLevels : MonoBehaviour
 
 			DateTime date = System.IO.File.GetLastWriteTime(files[x]);
 
-			menuIcon.SetupElement (levelName.ToUpper (),  date.Day.ToString () + "/" + date.Month.ToString () + "/" + date.Year.ToString ());
+			menuIcon.SetupElement (levelName,  date.Day.ToString () + "/" + date.Month.ToString () + "/" + date.Year.ToString ());
 		}
 
 		scrollArea.ContentLength = scrollArea.MeasureContentLength () + 1.095f;

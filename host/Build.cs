@@ -124,7 +124,8 @@ public static class Build
 				var tile = go.AddComponent<PuzzleTile>();
 				tile.shadowSprite = Sprite("Shadow", go, "TileShadow", 0f, -0.2f, 0.1f);
 				tile.tileTypeSprite = Sprite("Type", go, "Bomb", 0f, 0f, -0.1f);
-				tile.matchBlock = Obj("Match", go, 0f, 0f, -0.1f);
+				tile.tileTypeSprite.gameObject.SetActive(false);
+				tile.matchBlock = Obj("Match", go, 0f, 0f, -0.1f, false);
 				tile.movesText = Label("Moves", tile.matchBlock, "0");
 				tile.tileTypeAnimateCurve = Curve(0f, 0f, 1f, 1f);
 				tile.moveAnimationCurve = Curve(0f, 0f, 1f, 1f);

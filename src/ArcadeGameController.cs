@@ -299,9 +299,9 @@ public class ArcadeGameController : MonoBehaviour
 		{
 			if (introState == true)
 			{
-				// Once the count reaches 0, the next frame swaps the intro UI for the game UI and
-				// plays TimerComplete.
-				if (introTimeInt <= 0)
+				// Once the count passes 0 (after a second of GO!), the next frame swaps the intro UI
+				// for the game UI and plays TimerComplete.
+				if (introTimeInt < 0)
 				{
 					gameUIObject.SetActive(true);
 					introUIObject.SetActive(false);

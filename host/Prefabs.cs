@@ -5,7 +5,34 @@ using static Build;
 public static partial class Prefabs
 {
 	public static GameObject ColourTile() => Obj("ColourTile");
-	public static GameObject ColourPaletteButton() => Obj("ColourPaletteButton");
+
+	/// <summary>A palette's button: its background and shadow, selection marker, name, the 4 colour
+	/// tiles with shadows (shown when unlocked) and the star lock message.</summary>
+	public static GameObject ColourPaletteButton()
+	{
+		var go = Obj("ColourPaletteButton");
+		go.tag = "MenuButton";
+		go.AddComponent<GenericButton>();
+		go.AddComponent<BoxCollider>();
+		var b = go.AddComponent<MenuColourPalleteButton>();
+		b.mainButtonSprite = Sprite("Button", go, "Button");
+		b.mainButtonShadowSprite = Sprite("Shadow", go, "ButtonShadow", 0f, -0.1f, 0.1f);
+		b.selectedObject = Sprite("Selected", go, "Selected", -3f, 0f, -0.1f);
+		b.nameText = Mesh("Name", go, "", -2f, 0.4f, -0.1f);
+		b.unlockObject = Obj("Unlock", go);
+		b.tiles = new tk2dSprite[4];
+		b.tilesShadows = new tk2dSprite[4];
+		for (int i = 0; i < 4; i++)
+		{
+			b.tiles[i] = Sprite("Tile" + i, b.unlockObject, "Tile", i - 1f, -0.3f, -0.1f);
+			b.tilesShadows[i] = Sprite("Shadow", b.tiles[i].gameObject, "TileShadow", 0f, -0.1f, 0.1f);
+		}
+		b.lockObject = Obj("Lock", go);
+		b.starLockText = Mesh("StarText", b.lockObject, "", 0f, -0.3f, -0.1f);
+		b.starLockSprite = Sprite("Star", b.lockObject, "Star", 2.5f, -0.3f, -0.1f);
+		return go;
+	}
+
 	public static GameObject MenuCustomLevelElement() => Obj("MenuCustomLevelElement");
 	public static GameObject LoadLevelEditor() => Obj("LoadLevelEditor");
 }

@@ -33,6 +33,21 @@ public static partial class Prefabs
 		return go;
 	}
 
-	public static GameObject MenuCustomLevelElement() => Obj("MenuCustomLevelElement");
+
+	/// <summary>A custom level's entry in the Menu: its button and shadow, name and date.</summary>
+	public static GameObject MenuCustomLevelElement()
+	{
+		var go = Obj("MenuCustomLevelElement");
+		go.tag = "MenuButton";
+		go.AddComponent<GenericButton>();
+		go.AddComponent<BoxCollider>();
+		var e = go.AddComponent<MenuCustomLevelElement>();
+		e.mainButtonSprite = Sprite("Button", go, "Button");
+		e.mainButtonShadowSprite = Sprite("Shadow", go, "ButtonShadow", 0f, -0.1f, 0.1f);
+		e.nameText = Mesh("Name", go, "", -2f, 0.2f, -0.1f);
+		e.dateText = Mesh("Date", go, "", -2f, -0.3f, -0.1f);
+		return go;
+	}
+
 	public static GameObject LoadLevelEditor() => Obj("LoadLevelEditor");
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -123,7 +125,7 @@ public class MenuTests
 		Assert.Null(Engine.Find("MainPanel"));
 		Assert.NotNull(Engine.Find("LevelSelect"));
 		SceneManager.LoadScene("Menu");
-		foreach (var panel in new[] { "Extras", "Settings" })
+		foreach (var panel in new[] { "Custom", "Extras", "Settings" })
 		{
 			s.Run("click " + panel, "wait 0.1");
 			Assert.Null(Engine.Find("MainPanel"));
@@ -143,6 +145,48 @@ public class MenuTests
 		var blur = Get<Camera>("BlurCamera").targetTexture;
 		Assert.Equal((480, 270), (blur.width, blur.height));
 		Assert.DoesNotContain("[exception]", s.All);
+	}
+
+	static void WriteLevels(Session s)
+	{
+		Directory.CreateDirectory(Path.Combine(s.Dir, "CustomLevels"));
+		File.WriteAllText(Path.Combine(s.Dir, "CustomLevels", "AutoSave.txt"), "1,2,3\nauto-tiles");
+		File.WriteAllText(Path.Combine(s.Dir, "CustomLevels", "Tower.txt"), "4,5,6\ntower-tiles");
+	}
+
+	[Fact]
+	public void CustomLevelsListsEachFileOrTheNoLevelMessageAndAQuickClickPlaysIt()
+	{
+		using var s = new Session();
+		s.Run("click Custom");
+		Assert.NotNull(Engine.Find("NoLevels"));
+		Assert.Null(Engine.Find("MenuCustomLevelElement(Clone)"));
+
+		WriteLevels(s);
+		s.Run("click Home", "click Custom");
+		Assert.Null(Engine.Find("NoLevels"));
+		var entries = new[] { 1, 2, 3 }.Select(i => Get<MenuCustomLevelElement>("MenuCustomLevelElement(Clone)", i)).ToList();
+		Assert.Null(entries[2]);
+		Assert.Equal(new[] { "AUTOSAVE", "TOWER" }, entries.Take(2).Select(e => e.nameText.text).OrderBy(n => n));
+		var today = DateTime.Now;
+		Assert.All(entries.Take(2), e => Assert.Equal(today.Day + "/" + today.Month + "/" + today.Year, e.dateText.text));
+
+		int tower = entries.FindIndex(e => e.nameText.text == "TOWER") + 1;
+		Assert.Contains("[scene] Puzzle", s.Run("click MenuCustomLevelElement(Clone) " + tower));
+		Assert.True(MapController.isCustomLevel);
+		Assert.Equal("Tower", MapController.currentLevelCustom);
+		Assert.DoesNotContain("[exception]", s.All);
+	}
+
+	[Fact]
+	public void EmailPrintsAMailtoWithEachLevelsNameAndContents()
+	{
+		using var s = new Session();
+		WriteLevels(s);
+		s.Run("click Custom");
+		var mail = s.Run("click Email");
+		Assert.Contains("[open] mailto:", mail);
+		foreach (var part in new[] { "AutoSave", "auto-tiles", "Tower", "tower-tiles" }) Assert.Contains(part, mail);
 	}
 
 	[Fact]

@@ -4,7 +4,15 @@ using static Build;
 
 public static partial class Prefabs
 {
-	public static GameObject ColourTile() => Obj("ColourTile");
+	/// <summary>An arcade tile: its sprite, a Shadow child and ColourTile.</summary>
+	public static GameObject ColourTile()
+	{
+		var go = Obj("ColourTile");
+		go.AddComponent<tk2dSprite>().SetSprite("ColourTile");
+		var tile = go.AddComponent<ColourTile>();
+		tile.shadowSprite = Sprite("Shadow", go, "ColourTileShadow", 0f, -1.15f, 0.25f);
+		return go;
+	}
 
 	/// <summary>A palette's button: its background and shadow, selection marker, name, the 4 colour
 	/// tiles with shadows (shown when unlocked) and the star lock message.</summary>
@@ -33,7 +41,6 @@ public static partial class Prefabs
 		return go;
 	}
 
-
 	/// <summary>A custom level's entry in the Menu: its button and shadow, name and date.</summary>
 	public static GameObject MenuCustomLevelElement()
 	{
@@ -48,6 +55,5 @@ public static partial class Prefabs
 		e.dateText = Mesh("Date", go, "", -2f, -0.3f, -0.1f);
 		return go;
 	}
-
 	public static GameObject LoadLevelEditor() => Obj("LoadLevelEditor");
 }

@@ -7,5 +7,17 @@ public static partial class Prefabs
 	public static GameObject ColourTile() => Obj("ColourTile");
 	public static GameObject ColourPaletteButton() => Obj("ColourPaletteButton");
 	public static GameObject MenuCustomLevelElement() => Obj("MenuCustomLevelElement");
-	public static GameObject LoadLevelEditor() => Obj("LoadLevelEditor");
+	/// <summary>A row of the editor's load list: name and date, and the Load and Delete buttons.</summary>
+	public static GameObject LoadLevelEditor()
+	{
+		var go = Obj("LoadLevelEditor");
+		var e = go.AddComponent<LoadLevelElement>();
+		e.mainButtonSprite = Sprite("Panel", go, "Button");
+		e.mainButtonShadowSprite = Sprite("Shadow", go, "ButtonShadow", 0f, -0.1f, 0.1f);
+		e.nameText = Mesh("Name", go, "", -2f, 0.2f, -0.1f);
+		e.dateText = Mesh("Date", go, "", -2f, -0.2f, -0.1f);
+		e.loadButton = Button("Load", go, 1.5f, 0f);
+		e.deleteButton = Button("Delete", go, 3f, 0f);
+		return go;
+	}
 }

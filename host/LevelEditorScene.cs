@@ -1,7 +1,6 @@
 // The LevelEditor scene, built in code from the game's classes (see ../shared/DESIGN.md, "The scenes").
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using static Build;
 
 public static partial class Scenes

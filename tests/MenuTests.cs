@@ -150,8 +150,8 @@ public class MenuTests
 	static void WriteLevels(Session s)
 	{
 		Directory.CreateDirectory(Path.Combine(s.Dir, "CustomLevels"));
-		File.WriteAllText(Path.Combine(s.Dir, "CustomLevels", "AutoSave.txt"), "1,2,3\nauto-tiles");
-		File.WriteAllText(Path.Combine(s.Dir, "CustomLevels", "Tower.txt"), "4,5,6\ntower-tiles");
+		File.WriteAllText(Path.Combine(s.Dir, "CustomLevels", "AutoSave.txt"), "1,2,3|\n0|\n4,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,\nauto-tiles");
+		File.WriteAllText(Path.Combine(s.Dir, "CustomLevels", "Tower.txt"), "4,5,6|\n0|\n4,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,\ntower-tiles");
 	}
 
 	[Fact]

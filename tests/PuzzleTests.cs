@@ -8,7 +8,7 @@ using Xunit;
 public class PuzzleTests
 {
 	// Level 1's shortest win (from the level file's solution).
-	static readonly string[] Level1Win = { "swipe down Tile4", "swipe left Tile1" };
+	static readonly string[] Level1Win = { "swipe down Tile9", "swipe left Tile6", "swipe down Tile13", "swipe down Tile13" };
 
 	static MapController Map => MapController.Instance();
 	static PuzzleGameController Game => PuzzleGameController.Instance();

@@ -55,9 +55,9 @@ public static partial class Scenes
 		final.matchesText = Label("MatchesLabel", game.finishScreen, "MATCHES", 0f, 3.2f);
 		final.matchesAmountText = Label("Matches", game.finishScreen, "0x", 0f, 2.6f);
 		var strip = Obj("MatchTiles", game.finishScreen, 0f, 1.6f);
-		final.matchesTileShow = new[] { Setter("MatchesShow", strip, 0f) };
+		final.matchesTileShow = new[] { Setter("MatchesShow", strip, "MatchTile", 0f) };
 		final.tileMatches = new ColourPaletteSetter[10];
-		for (int i = 0; i < 10; i++) final.tileMatches[i] = Setter("MatchTile", strip, 1.5f * (i + 1));
+		for (int i = 0; i < 10; i++) final.tileMatches[i] = Setter("MatchTile", strip, "MatchTile", 1.5f * (i + 1));
 		final.comboText = Label("ComboLabel", game.finishScreen, "BEST COMBO", 0f, 0.4f);
 		final.comboAmountText = Label("ComboAmount", game.finishScreen, "0x", 0f, -0.21f, 1.05f);
 		final.bestComboText = Label("BestCombo", game.finishScreen, "BEST!", 1.5f, -0.21f);
@@ -69,22 +69,5 @@ public static partial class Scenes
 		var menu = Button("Menu", game.finishScreen, 2f, -3.5f);
 		menu.gameObject.AddComponent<ButtonLoadScene>().sceneName = "Menu";
 		final.screenButtons = new[] { replay, menu };
-	}
-
-	static ColourPaletteSetter Setter(string name, GameObject parent, float x)
-	{
-		var s = Sprite(name, parent, "MatchTile", x);
-		Sprite("Shadow", s.gameObject, "MatchTileShadow", 0f, -0.1f, 0.1f);
-		return s.gameObject.AddComponent<ColourPaletteSetter>();
-	}
-
-	static DialogueBox Dialogue(string name, GameObject parent, string text, string button)
-	{
-		var go = Obj(name, parent, 13.5f, 0f, -0.14f, false);
-		Sprite("Box", go, "Dialogue");
-		Label("Text", go, text, 0f, 0.5f);
-		var box = go.AddComponent<DialogueBox>();
-		box.closeDialogueButtons = new[] { Button(button, go, 0f, -1.5f) };
-		return box;
 	}
 }

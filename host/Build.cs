@@ -37,14 +37,22 @@ public static class Build
 		return t;
 	}
 
-	/// <summary>A GenericButton with a BoxCollider, tag MenuButton, a tk2dSprite and HoverColorButton;
-	/// a coloured one also has ColourPaletteSetter and a child Shadow sprite.</summary>
-	public static GenericButton Button(string name, GameObject parent, float x = 0f, float y = 0f, bool coloured = false, int colourID = -1, bool active = true)
+	/// <summary>A GenericButton with a BoxCollider and tag MenuButton.</summary>
+	public static GenericButton Tappable(string name, GameObject parent = null, float x = 0f, float y = 0f, bool active = true)
 	{
 		var go = Obj(name, parent, x, y, 0f, active);
 		go.tag = "MenuButton";
 		var button = go.AddComponent<GenericButton>();
 		go.AddComponent<BoxCollider>();
+		return button;
+	}
+
+	/// <summary>A Tappable with a tk2dSprite and HoverColorButton; a coloured one also has
+	/// ColourPaletteSetter and a child Shadow sprite.</summary>
+	public static GenericButton Button(string name, GameObject parent, float x = 0f, float y = 0f, bool coloured = false, int colourID = -1, bool active = true)
+	{
+		var button = Tappable(name, parent, x, y, active);
+		var go = button.gameObject;
 		go.AddComponent<tk2dSprite>().SetSprite("Button");
 		go.AddComponent<HoverColorButton>();
 		if (coloured)
@@ -53,6 +61,37 @@ public static class Build
 			go.AddComponent<ColourPaletteSetter>().colourID = colourID;
 		}
 		return button;
+	}
+
+	/// <summary>The button opens target and closes the panel it sits on.</summary>
+	public static void Opens(GenericButton button, GameObject target, GameObject close)
+	{
+		var open = button.gameObject.AddComponent<ButtonOpenGameObject>();
+		open.gameObjectToOpen = target;
+		open.shouldCloseSelf = true;
+		open.ownObjectToClose = close;
+	}
+
+	/// <summary>A sprite with its Shadow child (sprite + "Shadow") and a ColourPaletteSetter.</summary>
+	public static ColourPaletteSetter Setter(string name, GameObject parent, string sprite, float x, float y = 0f, float alpha = 0.15f, float saturate = 0.5f)
+	{
+		var go = Sprite(name, parent, sprite, x, y).gameObject;
+		Sprite("Shadow", go, sprite + "Shadow", 0f, -0.1f, 0.1f);
+		var setter = go.AddComponent<ColourPaletteSetter>();
+		setter.alphaLevel = alpha;
+		setter.saturateLevel = saturate;
+		return setter;
+	}
+
+	/// <summary>An inactive dialogue (box sprite, text) closed by its one button.</summary>
+	public static DialogueBox Dialogue(string name, GameObject parent, string text, string button)
+	{
+		var go = Obj(name, parent, 13.5f, 0f, -0.14f, false);
+		Sprite("Box", go, "Dialogue");
+		Label("Text", go, text, 0f, 0.5f);
+		var box = go.AddComponent<DialogueBox>();
+		box.closeDialogueButtons = new[] { Button(button, go, 0f, -1.5f) };
+		return box;
 	}
 
 	/// <summary>A curve through (time, value) pairs.</summary>

@@ -15,9 +15,6 @@ public static partial class Scenes
 		list.scrollContent = list.scrollArea.contentContainer.transform;
 
 		Button("Email", panel, -1.5f, -4f, true, 1).gameObject.AddComponent<ButtonEmailLevelsToSelf>();
-		var home = Button("Home", panel, 1.5f, -4f, true, 0).gameObject.AddComponent<ButtonOpenGameObject>();
-		home.gameObjectToOpen = mainPanel;
-		home.shouldCloseSelf = true;
-		home.ownObjectToClose = panel;
+		Opens(Button("Home", panel, 1.5f, -4f, true, 0), mainPanel, panel);
 	}
 }

@@ -29,9 +29,6 @@ public static partial class Scenes
 		}
 		select.backButton = Button("Back", panel, -6f, 0.5f);
 		select.nextButton = Button("Next", panel, 6f, 0.5f);
-		var home = Button("Home", panel, 0f, -4.5f).gameObject.AddComponent<ButtonOpenGameObject>();
-		home.gameObjectToOpen = mainPanel;
-		home.shouldCloseSelf = true;
-		home.ownObjectToClose = panel;
+		Opens(Button("Home", panel, 0f, -4.5f), mainPanel, panel);
 	}
 }

@@ -6,22 +6,13 @@ public static partial class Scenes
 {
 	public static void Menu()
 	{
-		// The button opens target and closes the panel it sits on.
-		void Opens(GenericButton button, GameObject target, GameObject close)
-		{
-			var open = button.gameObject.AddComponent<ButtonOpenGameObject>();
-			open.gameObjectToOpen = target;
-			open.shouldCloseSelf = true;
-			open.ownObjectToClose = close;
-		}
-
 		var common = Scene();
 		var menuSplash = common.ui.AddComponent<MenuSplash>();
 
 		// The music object starts inactive, so AudioController.Awake's PlayMusic is silent.
-		Object.Destroy(common.audio.musicSource.gameObject);
-		var music = Obj("MenuMusic", null, 0f, 0f, 1f, active: false);
-		common.audio.musicSource = music.AddComponent<AudioSource>();
+		var music = common.audio.musicSource.gameObject;
+		music.name = "MenuMusic";
+		music.SetActive(false);
 		music.AddComponent<MusicScaler>().music = common.audio.musicSource;
 
 		var background = Obj("Background", null, 0f, 0f, 5f);

@@ -18,10 +18,7 @@ public static partial class Prefabs
 	/// tiles with shadows (shown when unlocked) and the star lock message.</summary>
 	public static GameObject ColourPaletteButton()
 	{
-		var go = Obj("ColourPaletteButton");
-		go.tag = "MenuButton";
-		go.AddComponent<GenericButton>();
-		go.AddComponent<BoxCollider>();
+		var go = Tappable("ColourPaletteButton").gameObject;
 		var b = go.AddComponent<MenuColourPalleteButton>();
 		b.mainButtonSprite = Sprite("Button", go, "Button");
 		b.mainButtonShadowSprite = Sprite("Shadow", go, "ButtonShadow", 0f, -0.1f, 0.1f);
@@ -44,10 +41,7 @@ public static partial class Prefabs
 	/// <summary>A custom level's entry in the Menu: its button and shadow, name and date.</summary>
 	public static GameObject MenuCustomLevelElement()
 	{
-		var go = Obj("MenuCustomLevelElement");
-		go.tag = "MenuButton";
-		go.AddComponent<GenericButton>();
-		go.AddComponent<BoxCollider>();
+		var go = Tappable("MenuCustomLevelElement").gameObject;
 		var e = go.AddComponent<MenuCustomLevelElement>();
 		e.mainButtonSprite = Sprite("Button", go, "Button");
 		e.mainButtonShadowSprite = Sprite("Shadow", go, "ButtonShadow", 0f, -0.1f, 0.1f);

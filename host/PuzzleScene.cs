@@ -19,7 +19,7 @@ public static partial class Scenes
 		map.puzzleTiles = Board(mapGo);
 		var bar = Obj("TopBar", mapGo, 0f, 6.6f);
 		map.topBarTiles = Enumerable.Range(0, PuzzleTopBarSize)
-			.Select(i => PuzzleSetter("Colour" + (i + 1), bar, "TopBarTile", -3.5f + 0.9f * (i % 8), 0.7f * -(i / 8), 1f, 1f)).ToArray();
+			.Select(i => Setter("Colour" + (i + 1), bar, "TopBarTile", -3.5f + 0.9f * (i % 8), 0.7f * -(i / 8), 1f, 1f)).ToArray();
 		map.borderSprite = Sprite("Border", mapGo, "Border", 0f, 0f, 0.5f);
 
 		var game = Obj("PuzzleGameController").AddComponent<PuzzleGameController>();
@@ -48,14 +48,8 @@ public static partial class Scenes
 		tutorial.tutorialEndNextButtons = new GenericButton[3];
 		for (int i = 0; i < 3; i++)
 		{
-			var box = Obj("TutorialLevel" + (i + 1), c.ui, 13.5f, 0f, -0.14f, false);
-			Sprite("Background", box, "DialogueBox", 0f, 0f, 0.1f);
-			Label("Text", box, tips[i], 0f, 1f);
-			var ok = Button("OK", box, 0f, -2f, coloured: true, colourID: 1);
-			var dialogue = box.AddComponent<DialogueBox>();
-			dialogue.closeDialogueButtons = new[] { ok };
-			tutorial.tutorials[i] = dialogue;
-			tutorial.tutorialEndNextButtons[i] = ok;
+			tutorial.tutorials[i] = Dialogue("TutorialLevel" + (i + 1), c.ui, tips[i], "OK");
+			tutorial.tutorialEndNextButtons[i] = tutorial.tutorials[i].closeDialogueButtons[0];
 		}
 
 		// The final screen (inactive until the last match).
@@ -70,15 +64,15 @@ public static partial class Scenes
 		fs.explodeStars = new ParticleSystem[3];
 		for (int i = 0; i < 3; i++)
 		{
-			fs.stars[i] = PuzzleSetter("Star" + (i + 1), final, "Star", -2f + 2f * i, 4f);
+			fs.stars[i] = Setter("Star" + (i + 1), final, "Star", -2f + 2f * i, 4f);
 			fs.starAmountText[i] = Label("StarMoves" + (i + 1), final, "0", -2f + 2f * i, 3f);
 			fs.explodeStars[i] = Obj("StarParticles" + (i + 1), final, -2f + 2f * i, 4f).AddComponent<ParticleSystem>();
 		}
 		fs.matchesText = Label("MatchesText", final, "MATCHES", 0f, 1.8f);
 		fs.matchesAmountText = Label("MatchesAmount", final, "0x", 0f, 1.2f);
-		fs.matchesTileShow = new[] { PuzzleSetter("MatchTile", final, "Tile", -1.5f, 1.2f) };
+		fs.matchesTileShow = new[] { Setter("MatchTile", final, "Tile", -1.5f, 1.2f) };
 		var matches = Obj("TileMatches", final, 0f, 0.2f);
-		fs.tileMatches = Enumerable.Range(0, 10).Select(i => PuzzleSetter("TileMatch" + (i + 1), matches, "Tile", 1.5f * (i + 1), 0f)).ToArray();
+		fs.tileMatches = Enumerable.Range(0, 10).Select(i => Setter("TileMatch" + (i + 1), matches, "Tile", 1.5f * (i + 1), 0f)).ToArray();
 		fs.movesAmountText = Label("MovesLabel", final, "MOVES", 0f, -0.9f);
 		fs.movesText = Label("MovesText", final, "0x", 0f, -0.21f, 1.05f);
 		fs.bestMovesText = Label("BestMoves", final, "BEST", 0f, -1.5f);
@@ -91,16 +85,5 @@ public static partial class Scenes
 		fs.screenButtons[0].gameObject.AddComponent<ButtonLoadScene>().sceneName = "Menu";
 		fs.screenButtons[1].gameObject.AddComponent<ButtonReloadScene>();
 		fs.screenButtons[2].gameObject.AddComponent<ButtonNextLevel>();
-	}
-
-	/// <summary>A sprite with its Shadow child and a ColourPaletteSetter.</summary>
-	static ColourPaletteSetter PuzzleSetter(string name, GameObject parent, string sprite, float x, float y, float alpha = 0.15f, float saturate = 0.5f)
-	{
-		var go = Sprite(name, parent, sprite, x, y).gameObject;
-		Sprite("Shadow", go, sprite + "Shadow", 0f, -0.1f, 0.1f);
-		var setter = go.AddComponent<ColourPaletteSetter>();
-		setter.alphaLevel = alpha;
-		setter.saturateLevel = saturate;
-		return setter;
 	}
 }

@@ -169,7 +169,6 @@ namespace UnityEngine
 			try { root = prefab.build(); }
 			finally { building = wasBuilding; }
 			root.name = prefab.name + "(Clone)";
-			foreach (var go in Subtree(root)) foreach (var c in go.components) FillSerialized(c);
 			RefreshActive(root);
 			return root;
 		}
@@ -215,10 +214,6 @@ namespace UnityEngine
 			building = true;
 			try { scenes[index].build(); }
 			finally { building = false; }
-			foreach (var go in objects.ToList())
-			{
-				foreach (var c in go.components) FillSerialized(c);
-			}
 			foreach (var go in objects.ToList())
 				if (!go.destroyed && go.activeInHierarchy && !go.live) Wake(go);
 			foreach (var b in Behaviours())

@@ -173,4 +173,15 @@ public static class Build
 			}
 		return tiles;
 	}
+
+	/// <summary>Enough top bar setters for the most colours a level file has to score.</summary>
+	const int TopBarSize = 16;
+
+	/// <summary>The top bar of colours still to score, above the board of the Puzzle and LevelEditor scenes.</summary>
+	public static ColourPaletteSetter[] TopBar(GameObject map)
+	{
+		var bar = Obj("TopBar", map, 0f, 6.6f);
+		return Enumerable.Range(0, TopBarSize)
+			.Select(i => Setter("Colour" + (i + 1), bar, "TopBarTile", -3.5f + 0.9f * (i % 8), 0.7f * -(i / 8), 1f, 1f)).ToArray();
+	}
 }

@@ -25,6 +25,7 @@ public static partial class Scenes
 		map.levelEditorMode = true;
 		map.borderSprite = Sprite("Border", mapGo, "Border", 0f, 0f, 0.2f);
 		map.puzzleTiles = Board(mapGo);
+		map.topBarTiles = TopBar(mapGo);
 
 		var ui = common.ui;
 		// The tile-type bar: a button for each TileType (buttonID = its value) and the marker.
@@ -48,6 +49,7 @@ public static partial class Scenes
 		var load = Button("Load", ui, 1f, -4.6f);
 		var shuffle = Button("Shuffle", ui, 3f, -4.6f);
 		shuffle.gameObject.AddComponent<ButtonShuffle>();
+		Button("Menu", ui, 0f, -6.2f).gameObject.AddComponent<ButtonLoadScene>().sceneName = "Menu";
 
 		var dialogues = Obj("Dialogues", ui);
 
@@ -101,7 +103,7 @@ public static partial class Scenes
 		game.mainCamera = common.main;
 		game.screenShake = shake;
 		game.editorObjects = new[] { bar, play.gameObject, save.gameObject, load.gameObject, shuffle.gameObject };
-		game.editorPlayObjects = new[] { stop.gameObject };
+		game.editorPlayObjects = new[] { stop.gameObject, map.topBarTiles[0].transform.parent.gameObject };
 		game.errorDialogueBox = errorBox;
 		game.levelEditorBoxes = new[] { saveBox, overwriteBox, loadBox, deleteBox };
 

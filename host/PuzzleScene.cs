@@ -5,9 +5,6 @@ using static Build;
 
 public static partial class Scenes
 {
-	/// <summary>Enough top bar setters for the most colours a level file has to score.</summary>
-	const int PuzzleTopBarSize = 16;
-
 	public static void Puzzle()
 	{
 		var c = Scene();
@@ -17,9 +14,7 @@ public static partial class Scenes
 		var mapGo = Obj("MapController");
 		var map = mapGo.AddComponent<MapController>();
 		map.puzzleTiles = Board(mapGo);
-		var bar = Obj("TopBar", mapGo, 0f, 6.6f);
-		map.topBarTiles = Enumerable.Range(0, PuzzleTopBarSize)
-			.Select(i => Setter("Colour" + (i + 1), bar, "TopBarTile", -3.5f + 0.9f * (i % 8), 0.7f * -(i / 8), 1f, 1f)).ToArray();
+		map.topBarTiles = TopBar(mapGo);
 		map.borderSprite = Sprite("Border", mapGo, "Border", 0f, 0f, 0.5f);
 
 		var game = Obj("PuzzleGameController").AddComponent<PuzzleGameController>();

@@ -2,6 +2,7 @@
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -50,6 +51,7 @@ public class EditorTests
 		Engine.LoadScene("LevelEditor");
 		Assert.False(Tutorial.Instance().inTutorial);
 		Assert.Equal(MapController.TileType.BlockStart, Map.GetTileTypeFromTilePos(1, 1));
+		Assert.Contains("[scene] Menu", s.Run("click Menu"));
 		Assert.DoesNotContain("[exception]", s.All);
 	}
 
@@ -61,16 +63,22 @@ public class EditorTests
 		s.Run("click OK", "wait 1", "click Play");
 		Assert.NotNull(Engine.Find("ErrorDialogue"));
 		Assert.False(Map.levelEditorPlayMode);
-		s.Run("click OK", "wait 1", "click Start", "tap Tile0", "click Colour", "tap Tile2", "click Play");
+		s.Run("click OK", "wait 1", "click Start", "tap Tile0", "click Colour", "tap Tile2", "tap Tile5", "tap Tile7", "click Play");
 		Assert.True(Map.levelEditorPlayMode);
 		Assert.Null(Engine.Find("TileBar"));
 		Assert.Null(Engine.Find("Play"));
+		// The top bar shows a tile for each colour still to score.
+		int Bar() => Regex.Matches(s.Run("show TopBar"), " TopBarTile #").Count;
+		Assert.Equal(3, Bar());
+		s.Run(Finish);
+		Assert.Equal(2, Bar());
 		s.Run("click Stop");
 		Assert.False(Map.levelEditorPlayMode);
 		Assert.NotNull(Engine.Find("TileBar"));
+		Assert.Equal(0, Bar());
 
-		s.Run("click Play");
-		s.Run(Finish);
+		// The swaps moved the objects: the colour tile now stands in Tile1, two columns from the start.
+		s.Run("click None", "tap Tile5", "tap Tile7", "click Play", "swipe left Tile1", "swipe left Tile1");
 		Assert.Equal(new[] { 11, 6, 1 }, Map.editorStarMovesAmount);
 		Assert.False(Map.levelEditorPlayMode);
 		Assert.NotNull(Engine.Find("Play"));

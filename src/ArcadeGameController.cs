@@ -163,13 +163,14 @@ public class ArcadeGameController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Returns one past the largest tileID in the row, but never less than 1 because highestNum
-	/// starts at 0. For example, IDs -1, 0, 1 after a match return 2, the back slot that the
-	/// recycled tile moves into.
+	/// Returns one past the largest tileID in the row, but never less than 0 because highestNum
+	/// starts at -1. For example, IDs -1, 0, 1 after a match return 2, the back slot that the
+	/// recycled tile moves into; in a row whose IDs are all spent, the first recycled tile gets 0,
+	/// the new front.
 	/// </summary>
 	public int GetTileIDFurthest(int rowID)
 	{
-		int highestNum = 0;
+		int highestNum = -1;
 		for (int i=0; i<rows[rowID].colourTile.Length; i++)
 		{
 			if (rows[rowID].colourTile[i].tileID >= highestNum)

@@ -53,6 +53,26 @@ public class ArcadeTests
 	}
 
 	[Fact]
+	public void ARowEmptiedByThreeQuickMatchesGetsItsFrontTileBack()
+	{
+		using var s = Round(3);
+		s.Run("wait 4.1");
+		// The centre is given row 0's front colour before each match, so each key D matches; with
+		// seed 3 the centre colour drawn after the third match comes from another row.
+		for (int i = 0; i < 3; i++)
+		{
+			Game.middleTile.colourID = Front(0).colourID;
+			s.Run("key D");
+		}
+		s.Run("wait 1");
+		Assert.Equal(new[] { 0, 1, 2 }, Game.rows[0].colourTile.Select(t => t.tileID).OrderBy(i => i));
+		Game.middleTile.colourID = Front(0).colourID;
+		s.Run("key D");
+		Assert.Equal(("500", "x4"), (Game.scoreText.text, Game.comboText.text));
+		Assert.DoesNotContain("[exception]", s.All);
+	}
+
+	[Fact]
 	public void FinalScreenRevealsTheRoundSavesOnlyABestAndReplaysOrGoesToMenu()
 	{
 		using var s = Round(2);

@@ -55,9 +55,10 @@ public static partial class Scenes
 		final.matchesText = Label("MatchesLabel", game.finishScreen, "MATCHES", 0f, 3.2f);
 		final.matchesAmountText = Label("Matches", game.finishScreen, "0x", 0f, 2.6f);
 		var strip = Obj("MatchTiles", game.finishScreen, 0f, 1.6f);
-		final.matchesTileShow = new[] { Setter("MatchesShow", strip, "MatchTile", 0f) };
+		// Full alpha: FinalScreen fades the strip in, and a recycled tile takes alphaLevel again.
+		final.matchesTileShow = new[] { Setter("MatchesShow", strip, "MatchTile", 0f, 0f, 1f) };
 		final.tileMatches = new ColourPaletteSetter[10];
-		for (int i = 0; i < 10; i++) final.tileMatches[i] = Setter("MatchTile", strip, "MatchTile", 1.5f * (i + 1));
+		for (int i = 0; i < 10; i++) final.tileMatches[i] = Setter("MatchTile", strip, "MatchTile", 1.5f * (i + 1), 0f, 1f);
 		final.comboText = Label("ComboLabel", game.finishScreen, "BEST COMBO", 0f, 0.4f);
 		final.comboAmountText = Label("ComboAmount", game.finishScreen, "0x", 0f, -0.21f, 1.05f);
 		final.bestComboText = Label("BestCombo", game.finishScreen, "BEST!", 1.5f, -0.21f);

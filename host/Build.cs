@@ -47,19 +47,19 @@ public static class Build
 		return button;
 	}
 
-	/// <summary>A Tappable with a tk2dSprite and HoverColorButton; a coloured one also has
-	/// ColourPaletteSetter and a child Shadow sprite.</summary>
+	/// <summary>A Tappable with a tk2dSprite; a plain one has HoverColorButton, a coloured one
+	/// ColourPaletteSetter and a child Shadow sprite instead.</summary>
 	public static GenericButton Button(string name, GameObject parent, float x = 0f, float y = 0f, bool coloured = false, int colourID = -1, bool active = true)
 	{
 		var button = Tappable(name, parent, x, y, active);
 		var go = button.gameObject;
 		go.AddComponent<tk2dSprite>().SetSprite("Button");
-		go.AddComponent<HoverColorButton>();
 		if (coloured)
 		{
 			Sprite("Shadow", go, "ButtonShadow", 0f, -0.1f, 0.1f);
 			go.AddComponent<ColourPaletteSetter>().colourID = colourID;
 		}
+		else go.AddComponent<HoverColorButton>();
 		return button;
 	}
 

@@ -65,9 +65,10 @@ public static partial class Scenes
 		}
 		fs.matchesText = Label("MatchesText", final, "MATCHES", 0f, 1.8f);
 		fs.matchesAmountText = Label("MatchesAmount", final, "0x", 0f, 1.2f);
-		fs.matchesTileShow = new[] { Setter("MatchTile", final, "Tile", -1.5f, 1.2f) };
+		// Full alpha, as in the Arcade scene: a recycled match tile takes alphaLevel again.
+		fs.matchesTileShow = new[] { Setter("MatchTile", final, "Tile", -1.5f, 1.2f, 1f) };
 		var matches = Obj("TileMatches", final, 0f, 0.2f);
-		fs.tileMatches = Enumerable.Range(0, 10).Select(i => Setter("TileMatch" + (i + 1), matches, "Tile", 1.5f * (i + 1), 0f)).ToArray();
+		fs.tileMatches = Enumerable.Range(0, 10).Select(i => Setter("TileMatch" + (i + 1), matches, "Tile", 1.5f * (i + 1), 0f, 1f)).ToArray();
 		fs.movesAmountText = Label("MovesLabel", final, "MOVES", 0f, -0.9f);
 		fs.movesText = Label("MovesText", final, "0x", 0f, -0.21f, 1.05f);
 		fs.bestMovesText = Label("BestMoves", final, "BEST", 0f, -1.5f);

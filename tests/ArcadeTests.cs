@@ -76,25 +76,33 @@ public class ArcadeTests
 	public void FinalScreenRevealsTheRoundSavesOnlyABestAndReplaysOrGoesToMenu()
 	{
 		using var s = Round(2);
-		s.Run("wait 4.1", "key " + Keys[Row(true)]);
-		var start = s.Run("wait 60.1", "show");
+		s.Run("wait 4.1");
+		// Eleven matches, more than the strip's ten tiles: the centre is given the front colour of each row in turn.
+		for (int i = 0; i < 11; i++)
+		{
+			Game.middleTile.colourID = Front(i % 4).colourID;
+			s.Run("key " + Keys[i % 4], "wait 0.6");
+		}
+		var start = s.Run("wait 53.5", "show");
 		Assert.DoesNotContain("GameScreen", start);
 		Assert.Contains("Matches \"0x\"", start);
 		Assert.DoesNotContain("Replay", start);
 
-		var end = s.Run("wait 4", "show FinishScreen");
-		foreach (var line in new[] { "Matches \"1x\"", "ComboAmount \"1x\"", "FinalScore \"50\"", "BestCombo", "BestScore", "Replay", "Menu" })
+		var end = s.Run("wait 5", "show FinishScreen");
+		foreach (var line in new[] { "Matches \"11x\"", "ComboAmount \"11x\"", "FinalScore \"3,300\"", "BestCombo", "BestScore", "Replay", "Menu" })
 			Assert.Contains(line, end);
+		// Every match tile, the recycled 11th too, is at full alpha.
+		Assert.All(Regex.Matches(end, "MatchTile #[0-9A-F]{6}(..)"), m => Assert.Equal("FF", m.Groups[1].Value));
 		var prefs = File.ReadAllText(Path.Combine(s.Dir, "PlayerPrefs.txt"));
-		Assert.Contains("Score=50", prefs);
-		Assert.Contains("Combo=1", prefs);
+		Assert.Contains("Score=3300", prefs);
+		Assert.Contains("Combo=11", prefs);
 
 		// A round with no match is below the best: nothing is saved or marked.
 		Assert.Contains("[scene] Arcade", s.Run("click Replay"));
 		end = s.Run("wait 68", "show FinishScreen");
 		Assert.Contains("FinalScore \"0\"", end);
 		Assert.DoesNotContain("Best", end);
-		Assert.Equal((50, 1), (PlayerPrefs.GetInt("Score"), PlayerPrefs.GetInt("Combo")));
+		Assert.Equal((3300, 11), (PlayerPrefs.GetInt("Score"), PlayerPrefs.GetInt("Combo")));
 		Assert.Contains("[scene] Menu", s.Run("click Menu"));
 	}
 

@@ -86,6 +86,10 @@ public class MenuTests
 		PlayerPrefs.SetInt("PuzzleLevelStars50", 1);
 		PlayerPrefs.Save();
 		s.Restart();
+		// A coloured button shows its palette colour, which follows the palette picked.
+		Color Arcade() => Get<tk2dSprite>("Arcade").color;
+		var arcade = Arcade();
+		Assert.NotEqual(Color.white, arcade);
 		s.Run("click Extras", "wait 0.1");
 		Assert.Equal("4", Text("Stars"));
 		const string button = "ColourPaletteButton(Clone)";
@@ -112,6 +116,9 @@ public class MenuTests
 		var second = palette.LoadPaletteFromID(1);
 		Assert.Equal(second.backgroundColour, Camera.main.backgroundColor);
 		Assert.NotEqual(before, HomeShadow());
+		s.Run("click Home", "wait 0.1");
+		Assert.NotEqual(arcade, Arcade());
+		Assert.NotEqual(Color.white, Arcade());
 		s.Restart();
 		Assert.Equal(second.paletteName, ColourPalette.Instance().currentPalette);
 		Assert.DoesNotContain("[exception]", s.All);

@@ -14,6 +14,13 @@ public class ArcadeTests
 	static ColourTile Front(int row) => Game.rows[row].colourTile.First(t => t.tileID == 0);
 	static int Row(bool match) => Enumerable.Range(0, 4).First(r => (Front(r).colourID == Game.middleTile.colourID) == match);
 
+	/// <summary>Gives the centre the row's front colour, then plays the row by its key and runs the commands after.</summary>
+	static void Match(Session s, int row, params string[] after)
+	{
+		Game.middleTile.colourID = Front(row).colourID;
+		s.Run(new[] { "key " + Keys[row] }.Concat(after).ToArray());
+	}
+
 	static Session Round(int seed)
 	{
 		var s = new Session();
@@ -59,15 +66,10 @@ public class ArcadeTests
 		s.Run("wait 4.1");
 		// The centre is given row 0's front colour before each match, so each key D matches; with
 		// seed 3 the centre colour drawn after the third match comes from another row.
-		for (int i = 0; i < 3; i++)
-		{
-			Game.middleTile.colourID = Front(0).colourID;
-			s.Run("key D");
-		}
+		for (int i = 0; i < 3; i++) Match(s, 0);
 		s.Run("wait 1");
 		Assert.Equal(new[] { 0, 1, 2 }, Game.rows[0].colourTile.Select(t => t.tileID).OrderBy(i => i));
-		Game.middleTile.colourID = Front(0).colourID;
-		s.Run("key D");
+		Match(s, 0);
 		Assert.Equal(("500", "x4"), (Game.scoreText.text, Game.comboText.text));
 		Assert.DoesNotContain("[exception]", s.All);
 	}
@@ -78,11 +80,7 @@ public class ArcadeTests
 		using var s = Round(2);
 		s.Run("wait 4.1");
 		// Eleven matches, more than the strip's ten tiles: the centre is given the front colour of each row in turn.
-		for (int i = 0; i < 11; i++)
-		{
-			Game.middleTile.colourID = Front(i % 4).colourID;
-			s.Run("key " + Keys[i % 4], "wait 0.6");
-		}
+		for (int i = 0; i < 11; i++) Match(s, i % 4, "wait 0.6");
 		var start = s.Run("wait 53.5", "show");
 		Assert.DoesNotContain("GameScreen", start);
 		Assert.Contains("Matches \"0x\"", start);

@@ -29,6 +29,6 @@ public class ButtonEmailLevelsToSelf : MonoBehaviour
 			university.Close();
 		}
 
-		Application.OpenURL("mailto:levels@mail.example?subject=Email&body=" + fileNameString);
+		Application.OpenURL("mailto:levels@mail.example?subject=Email&body=" + System.Uri.EscapeDataString(fileNameString));
 	}
 }

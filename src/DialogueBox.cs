@@ -15,6 +15,7 @@ public class DialogueBox : MonoBehaviour
         transform.localPosition = new Vector3(13.5f, 0.0f, -0.14f);
         for(int i = 0;i < closeDialogueButtons.Length;i++)
         {
+            closeDialogueButtons[i].clickHandler -= CloseFinish;
             closeDialogueButtons[i].clickHandler += CloseFinish;
         }
     }

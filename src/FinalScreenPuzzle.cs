@@ -89,7 +89,7 @@ public class FinalScreenPuzzle : MonoBehaviour {
 		
 		// set best moves text
 		int highestMoves = PlayerPrefs.GetInt("PuzzleLevelMoves"+(MapController.currentLevel+1));
-		if (PuzzleGameController.Instance ().GetTotalMoves () >= highestMoves) {
+		if (!MapController.isCustomLevel && (highestMoves == 0 || PuzzleGameController.Instance ().GetTotalMoves () <= highestMoves)) {
 			PlayerPrefs.SetInt("PuzzleLevelMoves"+(MapController.currentLevel+1), PuzzleGameController.Instance().GetTotalMoves() );
 			PlayerPrefs.Save();
 			movesText.transform.localPosition = new Vector3 (0f, -0.44f, 1.05f);
@@ -104,7 +104,7 @@ public class FinalScreenPuzzle : MonoBehaviour {
 		highestStarsFile = PlayerPrefs.GetInt("PuzzleLevelStars"+(MapController.currentLevel+1));
 		int currentStars = PuzzleGameController.Instance().GetLevelStars();
 
-		if (currentStars >= highestStarsFile) {
+		if (!MapController.isCustomLevel && currentStars >= highestStarsFile) {
 			PlayerPrefs.SetInt("PuzzleLevelStars"+(MapController.currentLevel+1), currentStars);
 			PlayerPrefs.Save();
 			highestStarsFile = currentStars;
@@ -278,7 +278,7 @@ public class FinalScreenPuzzle : MonoBehaviour {
 				AudioController.Instance().PlaySound(AudioController.SoundNames.FinalScreen, 1f);
 
 				int highestMoves = PlayerPrefs.GetInt("PuzzleLevelMoves"+(MapController.currentLevel+1));
-				if (PuzzleGameController.Instance().GetTotalMoves() >= highestMoves) {
+				if (PuzzleGameController.Instance().GetTotalMoves() <= highestMoves) {
 					AudioController.Instance().PlaySound(AudioController.SoundNames.BeatScore, 1f);
 				}
 				
@@ -318,7 +318,7 @@ public class FinalScreenPuzzle : MonoBehaviour {
 				}
 
 				int currentStars = PuzzleGameController.Instance().GetLevelStars();
-				if (currentStars >= 0) {
+				if (currentStars > 0 && currentStars >= highestStarsFile) {
 					AudioController.Instance().PlaySound(AudioController.SoundNames.BeatScore, 1f);
 				}
 				

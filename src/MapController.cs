@@ -506,8 +506,10 @@ public class MapController : MonoBehaviour
 	{
 		if(Input.GetKeyDown(KeyCode.I))
 		{
+			StopAllCoroutines();
 			this.LoadLevel("level" + currentLevel);
-			this.GenerateNewStartColour();
+			if(this.finishedIntroAnimation)
+				this.GenerateNewStartColour();
 
 			UpdateTopBarTiles();
 		}

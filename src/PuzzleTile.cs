@@ -179,7 +179,7 @@ public class PuzzleTile : MonoBehaviour
 				changeColourTime = 2f;
 				colourIDRepeat ++;
 
-				if(colourIDRepeat >= paletteColours.Length - 1)
+				if(colourIDRepeat >= paletteColours.Length)
 					colourIDRepeat = 0;						
 			} else
 			{

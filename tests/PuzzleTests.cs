@@ -85,6 +85,9 @@ public class PuzzleTests
 			Assert.Equal(5, Game.GetAllMatches());
 			Assert.NotNull(Engine.Find("FinalScreen"));
 			Assert.Null(Engine.Find("GameUI"));
+			// A custom level's result is no record of the puzzle level last played.
+			s.Run("wait 1");
+			Assert.Equal(0, PlayerPrefs.GetInt("PuzzleLevelStars4"));
 		}
 		finally { MapController.isCustomLevel = false; }
 	}
@@ -104,9 +107,12 @@ public class PuzzleTests
 
 		Assert.Contains("[scene] Puzzle", s.Run("click Replay"));
 		Assert.Equal(0, MapController.currentLevel);
-		s.Run("wait 3");
+		s.Run("wait 3", "swipe right Tile13", "wait 1", "swipe left Tile13", "wait 1");
 		s.Run(Level1Win);
 		s.Run("wait 4");
+		// Three moves are worse than the best of one: the best stays and no BEST banner shows.
+		Assert.Equal(1, PlayerPrefs.GetInt("PuzzleLevelMoves1"));
+		Assert.Null(Engine.Find("BestMoves"));
 		Assert.Contains("[scene] Puzzle", s.Run("click Next"));
 		Assert.Equal(1, MapController.currentLevel);
 

@@ -189,6 +189,8 @@ namespace UnityEngine
 			return new Coroutine();
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner) => routines.RemoveAll(r => ReferenceEquals(r.owner, owner));
+
 		static bool Step(Routine r)
 		{
 			bool more = false;

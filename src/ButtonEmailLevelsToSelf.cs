@@ -19,14 +19,14 @@ public class ButtonEmailLevelsToSelf : MonoBehaviour
 
 		for(int i = 0; i < fileNameArray.Length; i ++)
 		{
-			string[] splitCommasArray = fileNameArray[i].Split("/"[0]);
-			var splitNameString = splitCommasArray[splitCommasArray.Length - 1].Split("."[0]);
+			string[] splitPathArray = fileNameArray[i].Split("/"[0]);
+			var splitNameArray = splitPathArray[splitPathArray.Length - 1].Split("."[0]);
 
-			fileNameString += splitNameString[0] + System.Environment.NewLine;
+			fileNameString += splitNameArray[0] + System.Environment.NewLine;
 
-			StreamReader university = File.OpenText(fileNameArray[i]);
-			fileNameString += university.ReadToEnd() + System.Environment.NewLine +  System.Environment.NewLine;
-			university.Close();
+			StreamReader levelReader = File.OpenText(fileNameArray[i]);
+			fileNameString += levelReader.ReadToEnd() + System.Environment.NewLine +  System.Environment.NewLine;
+			levelReader.Close();
 		}
 
 		Application.OpenURL("mailto:levels@mail.example?subject=Email&body=" + System.Uri.EscapeDataString(fileNameString));

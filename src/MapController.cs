@@ -146,7 +146,7 @@ public class MapController : MonoBehaviour
 	{
 		Directory.CreateDirectory(savePath);
 
-		StreamWriter world = File.CreateText(savePath + levelName + ".txt");
+		StreamWriter levelWriter = File.CreateText(savePath + levelName + ".txt");
 
 		string saveString = string.Empty;
 
@@ -173,8 +173,8 @@ public class MapController : MonoBehaviour
 		}
 
 		//Save
-		world.WriteLine(saveString);
-		world.Close();
+		levelWriter.WriteLine(saveString);
+		levelWriter.Close();
 
 		Debug.Log("SAVED: " + savePath + levelName + ".txt");
 	}
@@ -287,11 +287,11 @@ public class MapController : MonoBehaviour
 
 		string filepath = Application.persistentDataPath + "/" + "CustomLevels/";
 
-		StreamReader university = File.OpenText(filepath + levelName + ".txt");
-		string universityText = university.ReadToEnd();
-		university.Close();
+		StreamReader levelReader = File.OpenText(filepath + levelName + ".txt");
+		string levelText = levelReader.ReadToEnd();
+		levelReader.Close();
 
-		StartCoroutine(this.LoadLevelFromString(universityText));
+		StartCoroutine(this.LoadLevelFromString(levelText));
 	}
 
 	public void ResetFinishedLevel()

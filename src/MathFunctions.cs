@@ -30,10 +30,7 @@ public class MathFunctions
 
 	public static int RandomSeeded(int seed, int min, int max)
 	{
-		System.Random generatedSeed = new System.Random(seed);
-		int generatedTypeWeight = generatedSeed.Next(min, max);
-
-		return generatedTypeWeight;
+		return new System.Random(seed).Next(min, max);
 	}
 
 	public static int CoordToArray(int x, int y, int width)
@@ -58,16 +55,16 @@ public class MathFunctions
 
 	public static Transform[] GetChildrenWithTag(Transform parent, string tag)
 	{
-		List<Transform> GetChildren = new List<Transform> ();
+		List<Transform> children = new List<Transform> ();
 
 		foreach(Transform child in parent)
 		{
 			if(child.tag == tag)
 			{
-				GetChildren.Add(child);
+				children.Add(child);
 			}
 		}
 
-		return GetChildren.ToArray();
+		return children.ToArray();
 	}
 }

@@ -23,7 +23,7 @@ public class TileFunctions {
 	public static int GetArrayIDFromTilePos (Vector2 tilePos)
 	{
 		// The casts truncate toward zero, so tile (3.7, 2.2) becomes column 3, row 2.
-		return MathFunctions.CoordToArray ((int)tilePos.x, (int)tilePos.y, (int)MapController.Instance ().tileWidth);
+		return MathFunctions.CoordToArray ((int)tilePos.x, (int)tilePos.y, MapController.Instance ().tileWidth);
 	}
 
 	///<summary>

@@ -258,16 +258,15 @@ public class ArcadeGameController : MonoBehaviour
 	{
 		Touch touch = Input.touches[0];
 		
-		Vector2 direction = touch.position;
-		float distance = (direction - startPos).magnitude;
+		Vector2 endPos = touch.position;
 		
 		// The larger axis of the drag wins and must exceed 50 pixels. Right plays row 2, left row
 		// 0, up row 3 and down row 1; shorter drags do nothing.
-		if (Mathf.Abs(direction.x - startPos.x) > Mathf.Abs(direction.y - startPos.y))
+		if (Mathf.Abs(endPos.x - startPos.x) > Mathf.Abs(endPos.y - startPos.y))
 		{
-			if (Mathf.Abs(direction.x - startPos.x) > 50f)
+			if (Mathf.Abs(endPos.x - startPos.x) > 50f)
 			{
-				if (direction.x - startPos.x > 0)
+				if (endPos.x - startPos.x > 0)
 				{
 					PlayRow(2);
 				}
@@ -279,9 +278,9 @@ public class ArcadeGameController : MonoBehaviour
 		}
 		else
 		{
-			if (Mathf.Abs(direction.y - startPos.y) > 50f)
+			if (Mathf.Abs(endPos.y - startPos.y) > 50f)
 			{
-				if (direction.y - startPos.y > 0)
+				if (endPos.y - startPos.y > 0)
 				{
 					PlayRow(3);
 				}

@@ -152,8 +152,6 @@ public class PuzzleGameController : MonoBehaviour
 		Touch touch = Input.touches[0];
 		Vector2 currentTouchPos = touch.position;
 
-		float swipeLength = (currentTouchPos - startPos).magnitude;
-
 		if(Mathf.Abs(currentTouchPos.x - startPos.x) > Mathf.Abs(currentTouchPos.y - startPos.y))
 		{
 			//X Swipe

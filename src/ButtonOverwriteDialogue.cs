@@ -19,11 +19,11 @@ public class ButtonOverwriteDialogue : MonoBehaviour
         dialgue.FinishBox(false);
     }
 
-    public void SetupSaveLevel(string deleteLevel)
+    public void SetupSaveLevel(string overwriteLevel)
     {
         ButtonSaveDialogue.Instance().saveDialgue.FinishBox(false);
-        description.text = "ARE YOU SURE YOU WANT TO OVEWRITE " + deleteLevel + "? YOU CAN'T UNDO.";
-        currentOverwriteLevel = deleteLevel;
+        description.text = "ARE YOU SURE YOU WANT TO OVEWRITE " + overwriteLevel + "? YOU CAN'T UNDO.";
+        currentOverwriteLevel = overwriteLevel;
         dialgue.OpenBox();
     }
 }

@@ -168,7 +168,7 @@ public class MapController : MonoBehaviour
 		{
 			saveString += (int)tileGrid[i] + ",";
 
-			if((i + 1) % 4 == 0)
+			if((i + 1) % tileWidth == 0)
 				saveString += System.Environment.NewLine;
 		}
 

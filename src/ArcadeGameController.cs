@@ -93,7 +93,7 @@ public class ArcadeGameController : MonoBehaviour
 
 		// Tile i spawns at local x 2.75*(i+1), so 2.75, 5.5 and 8.25, which is the same slot
 		// ColourTile's Update eases toward.
-		int colTamt = 3;
+		int colAmt = 3;
 		int rowAmt = 4;
 		
 		rows = new Row[rowAmt];
@@ -107,9 +107,9 @@ public class ArcadeGameController : MonoBehaviour
 			parentRow.transform.localEulerAngles = new Vector3(0f, 0f, j*90f);
 
 			rows[j] = new Row();
-			rows[j].colourTile = new ColourTile[colTamt];
+			rows[j].colourTile = new ColourTile[colAmt];
 			
-			for (int i=0; i<colTamt; i++)
+			for (int i=0; i<colAmt; i++)
 			{
 				GameObject colourObj = (GameObject)Instantiate(Resources.Load("ColourTile"));
 				colourObj.transform.parent = parentRow.transform;

@@ -13,9 +13,6 @@ public class CubeMover : MonoBehaviour
 	public float maxY = 5f;
 	private Rotate rotate;
 	
-	public CubeMover()
-	{}
-	
 	void Start()
 	{
 		rotate = GetComponent<Rotate>();

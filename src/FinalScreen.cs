@@ -328,8 +328,8 @@ public class FinalScreen: MonoBehaviour {
 					scorePopTime -= Time.deltaTime;
 				}
 				
-				float currentComboTime = 1f-(timeAmount/stageTimes[currentStage]);
-				totalScore = (int)(ArcadeGameController.Instance().GetHighestScore()*currentComboTime);
+				float currentScoreTime = 1f-(timeAmount/stageTimes[currentStage]);
+				totalScore = (int)(ArcadeGameController.Instance().GetHighestScore()*currentScoreTime);
 				scoreText.text = totalScore.ToString("N0");
 				
 				timeAmount -= Time.deltaTime;
